@@ -157,6 +157,7 @@ public class Menu : MonoBehaviour {
 	}
 
 	public virtual void OnGUI () {
+		if (!logoDone) return;
 
 		GUI.skin.font = font;
 		
