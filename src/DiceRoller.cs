@@ -88,8 +88,9 @@ public class DiceRoller : MonoBehaviour
         {
             do
             {
-                // The integer overload of Range excludes its upper bound, so aux is 0 to 9 here.
-                aux=UnityEngine.Random.Range(0, 10);
+                // The integer overload of Range excludes its upper bound, so aux is 0 to 10, covering
+                // all eleven entries.
+                aux=UnityEngine.Random.Range(0, 11);
                 bool repeated=false;
                 for(int j=0;j<i;j++)
                 {

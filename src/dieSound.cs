@@ -6,10 +6,10 @@ public class dieSound : MonoBehaviour {
 	public AudioClip sound;
 	
 	/// <summary>
-	/// Does nothing yet; the assigned sound is never played.
+	/// Plays the assigned sound through the die's AudioSource when the die hits something.
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision collision) {
-	
+		audio.PlayOneShot(sound);
 	}
 	
 	public virtual void Start() {
