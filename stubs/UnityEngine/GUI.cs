@@ -85,7 +85,7 @@ namespace UnityEngine
 			return text;
 		}
 
-		public static void Label(Rect position, string text) => drawn.Add(new Control("Label", new Rect(position.x + offsetX, position.y + offsetY, position.width, position.height), text, null));
+		public static void Label(Rect position, string text) => drawn.Add(new Control("Label", Placed(position), text, null));
 
 		/// <summary>
 		/// Calls the window's function at once, its controls placed relative to the window.
@@ -107,12 +107,14 @@ namespace UnityEngine
 			return pressed;
 		}
 
+		static Rect Placed(Rect position) => new Rect(position.x + offsetX, position.y + offsetY, position.width, position.height);
+
 		/// <summary>
 		/// Places the control on screen and tells whether it takes the frame's tap: the first control drawn that holds it does.
 		/// </summary>
 		static bool Tapped(ref Rect position)
 		{
-			position = new Rect(position.x + offsetX, position.y + offsetY, position.width, position.height);
+			position = Placed(position);
 			control++;
 			if (tapTaken || !(Input.tap is Vector3 tap) || tap.x < position.x || tap.y < position.y
 				|| tap.x >= position.x + position.width || tap.y >= position.y + position.height) return false;
