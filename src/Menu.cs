@@ -79,8 +79,7 @@ public class Menu : MonoBehaviour {
 	}
 
 	public virtual string[] ReadFile(string filePath) {
-		// Throws if the file does not exist, for example on first run before any custom texts were
-		// saved.
+		// Throws if the file does not exist; Start reads only the files that were saved.
 		StreamReader sr = File.OpenText(filePath);
 		// Splits on newline only; WriteLine adds a trailing newline, so the result has one more,
 		// empty, entry than was joined.
@@ -114,10 +113,16 @@ public class Menu : MonoBehaviour {
 		w = Screen.width;
 		h = Screen.height;
 
-		// Replaces the static default arrays with the saved texts, so the loaded length decides
-		// how many faces are available.
-		texts1 = ReadFile(filePath+"/customStrings1");
-		texts2 = ReadFile(filePath+"/customStrings2");
+		// Replaces the static default arrays with the saved texts, if any were saved (none on
+		// first run), so the loaded length decides how many faces are available.
+		if (File.Exists(filePath+"/customStrings1")) texts1 = ReadFile(filePath+"/customStrings1");
+		if (File.Exists(filePath+"/customStrings2")) texts2 = ReadFile(filePath+"/customStrings2");
+	}
+
+	public virtual void Update() {
+		// Both escape and the exit button go to scene 2, the screen handled by mailComment. The key
+		// is read here, once a frame, not in OnGUI, which runs several times a frame.
+		if(logoDone && Input.GetKeyDown("escape")) Application.LoadLevel(2);
 	}
 	
 	public virtual void customWin() {
@@ -162,9 +167,6 @@ public class Menu : MonoBehaviour {
 		GUI.skin.font = font;
 		
 		
-		// Both escape and the exit button go to scene 2, the screen handled by mailComment.
-		if(Input.GetKeyDown("escape")) Application.LoadLevel(2);
-
 		// Read again every frame so the layout follows orientation changes.
 		w = Screen.width;
 		h = Screen.height;

@@ -111,12 +111,13 @@ public class mailComment : MonoBehaviour {
 				FlurryAgent.Instance.logEvent("tap ad",@params);
 			}
 		}
-		// Escape is the Android back key; it quits the whole application rather than going back.
-		if (Input.GetKeyDown("escape")||GUI.Button(new Rect(0.9f*w,0,0.1f*w,0.15f*h),exitBtn,myStyle))
+		if (GUI.Button(new Rect(0.9f*w,0,0.1f*w,0.15f*h),exitBtn,myStyle))
 			exit();
 	}
 	
 	public virtual void Update () {
-
+		// Escape is the Android back key; it quits the whole application rather than going back.
+		// Read here, once a frame, not in OnGUI, which runs several times a frame.
+		if (Input.GetKeyDown("escape")) exit();
 	}
 }

@@ -51,7 +51,7 @@ public class MenuTests : Playing
 	public void CustomFacesAreSavedAndReadBack()
 	{
 		Game.Load(0);
-		Assert.Contains("FileNotFoundException: ", Play("wait 60", "tap 900 500", "tap 200 230", "type kisses everywhere", "tap 500 540", "type garden"));
+		Assert.DoesNotContain("Exception", Play("wait 60", "tap 900 500", "tap 200 230", "type kisses everywhere", "tap 500 540", "type garden"));
 		Assert.Equal("kisses eve", Menu.texts1[0]);
 		Assert.Equal("garden", Menu.texts2[5]);
 		Play("tap 600 620", "wait 1");
