@@ -389,18 +389,18 @@ public class DiceRoller : MonoBehaviour
 
 
     /// <summary>
-    /// Despite its name, max holds the smallest angle, which is the face axis closest to straight
+    /// Picks the smallest angle, which is the face axis closest to straight
     /// up. On a tie the lower index wins. For angles 0, 90, 90, 180, 90, 90 the result is 0.
     /// </summary>
     public int getSide(double[] sides)
     {
-        double max = sides[0];
+        double min = sides[0];
         int side = 0;
         for (int i = 1; i < 6; i++)
         {
-            if (sides[i] < max)
+            if (sides[i] < min)
             {
-                max = sides[i];
+                min = sides[i];
                 side = i;
             }
         }
