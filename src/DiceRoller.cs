@@ -325,7 +325,7 @@ public class DiceRoller : MonoBehaviour
         
         // Fires when the squared deviation from the smoothed value reaches the squared threshold.
         // A shake during a roll is ignored because still is false then.
-        if (!(deltaAcceleration.sqrMagnitude < shakeDetectionThreshold))
+        if (deltaAcceleration.sqrMagnitude >= shakeDetectionThreshold)
             {
             if (still)
             {
@@ -375,7 +375,7 @@ public class DiceRoller : MonoBehaviour
         if(!Menu.customize)
             randomize();
         rolls++;
-        //lunching the die
+        //launching the dice
         die1.rigidbody.AddForce(0, UnityEngine.Random.Range(550, 700), 0);
         die2.rigidbody.AddForce(0, UnityEngine.Random.Range(550, 700), 0);
         die2.rigidbody.AddTorque(UnityEngine.Random.Range(500, 5000), UnityEngine.Random.Range(500, 5000), UnityEngine.Random.Range(500, 5000));
@@ -415,7 +415,7 @@ public class DiceRoller : MonoBehaviour
 
         // The order of these six axes fixes which child "textN" is read: index i maps to "text" +
         // (i + 1). The sides buffer is reused for die2 after sideDie1 is stored.
-        sides[0] = Vector3.Angle(die1.transform.up, Vector3.up); ;
+        sides[0] = Vector3.Angle(die1.transform.up, Vector3.up);
         sides[1] = Vector3.Angle(die1.transform.right, Vector3.up);
         sides[2] = Vector3.Angle(die1.transform.forward, Vector3.up);
         sides[3] = Vector3.Angle(-die1.transform.up, Vector3.up);
@@ -423,7 +423,7 @@ public class DiceRoller : MonoBehaviour
         sides[5] = Vector3.Angle(-die1.transform.forward, Vector3.up);
         sideDie1 = getSide(sides);
 
-        sides[0] = Vector3.Angle(die2.transform.up, Vector3.up); ;
+        sides[0] = Vector3.Angle(die2.transform.up, Vector3.up);
         sides[1] = Vector3.Angle(die2.transform.right, Vector3.up);
         sides[2] = Vector3.Angle(die2.transform.forward, Vector3.up);
         sides[3] = Vector3.Angle(-die2.transform.up, Vector3.up);

@@ -83,7 +83,7 @@ public class Menu : MonoBehaviour {
 		StreamReader sr = File.OpenText(filePath);
 		// Splits on newline only; WriteLine adds a trailing newline, so the result has one more,
 		// empty, entry than was joined.
-		string[] result=sr.ReadToEnd().Split("\n"[0]);
+		string[] result=sr.ReadToEnd().Split('\n');
 		sr.Close();
 		return result;
 	}
